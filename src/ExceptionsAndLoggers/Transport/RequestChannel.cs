@@ -1,0 +1,243 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Sockets;
+using System.Threading;
+using Keysight.IINA.CommFabric.Messages;
+using Newtonsoft.Json;
+
+namespace Keysight.IINA.CommFabric.Transport
+{
+  public class RequestChannel : AbstractRequestChannel
+  {
+    private readonly WaitHandle[] mSendEvents;
+    private readonly WaitHandle[] mReceiveEvents;
+    private readonly WaitHandle[] mResponseEvents;
+
+    private int mSequenceCounter;
+    private int mRequestedSize;
+    private int mWriteIndex;
+
+    private readonly ManualResetEvent mRequestAvailable = new ManualResetEvent(true);
+    private readonly ManualResetEvent mSendComplete = new ManualResetEvent(false);
+    private readonly ManualResetEvent mResponseAvailable = new ManualResetEvent(false);
+    private readonly Queue<IMessage> mQueuedItems = new Queue<IMessage>();
+    private readonly ManualResetEvent mReceiveComplete = new ManualResetEvent(false);
+    private readonly object mTransactionLock = new object();
+
+    public RequestChannel()
+    {
+      mSendEvents = new WaitHandle[] { mExitRequest, mSendComplete };
+      mReceiveEvents = new WaitHandle[] { mExitRequest, mReceiveComplete };
+      mResponseEvents = new WaitHandle[] { mExitRequest, mResponseAvailable };
+      Buffer = new byte[1024];
+      BufferLength = 0;
+    }
+
+    private int BufferLength { get; set; }
+
+    private byte[] Buffer { get; set; }
+
+    public IMessagePayload SendMessageWaitForReply(IMessagePayload messageToSend, TimeSpan timeout)
+    {
+      lock (mTransactionLock)
+      {
+        Message request = new Message {MessageType = messageToSend.MessageType, Sequence = ++mSequenceCounter};
+        request.Payload = JsonConvert.SerializeObject(messageToSend, Formatting.None);
+        mQueuedItems.Enqueue(request);
+        mResponseAvailable.Reset();
+        mRequestAvailable.Set();
+
+        var waitResult = WaitHandle.WaitAny(mResponseEvents, timeout);
+        switch (waitResult)
+        {
+          case 0:
+            return null;
+          case 1:
+            return MessageHandler.InterpretMessage(Message.FromBytes(Buffer, BufferLength)) as IMessagePayload;
+          case WaitHandle.WaitTimeout:
+            var msg = string.Format("Timed out waiting for a response to message {0}", messageToSend.MessageType);
+            mLogger.WriteLine("Error", msg);
+            throw new TimeoutException(msg);
+          default:
+            throw new ApplicationException(string.Format("{0} received an unhandled wait result {1}",
+              GetType().Name, waitResult));
+        }
+      }
+    }
+
+
+    public override void Close()
+    {
+      lock (mResource)
+      {
+        base.Close();
+      }
+    }
+
+    protected override void RunLoop()
+    {
+      mIsOpened.Set();
+
+      try
+      {
+        WaitHandle[] events = {mExitRequest, mRequestAvailable};
+        while (WaitHandle.WaitAny(events) != 0)
+        {
+          mRequestAvailable.Reset();
+          if (mQueuedItems.Count > 0)
+          {
+            var request = mQueuedItems.Dequeue();
+            try
+            {
+              Send(request);
+              ReceiveReply();
+            }
+            catch (OperationCanceledException)
+            {
+              throw;
+            }
+            catch (TimeoutException ex)
+            {
+              mLogger.WriteLine("Error", string.Format("Timeout sending message {0}. Discarding request.\n{1}", request.MessageType,
+                ex));
+              mRequestAvailable.Reset();
+            }
+            catch (Exception ex)
+            {
+              mLogger.WriteLine("Error", string.Format("{0}: error {1}", GetType().Name, ex));
+            }
+          }
+        }
+      }
+      catch (OperationCanceledException)
+      {
+        mLogger.WriteLine("Error", GetType().Name + ": operation canceled ... exiting RunLoop");
+      }
+      catch (Exception ex)
+      {
+        mLogger.WriteLine("Error", string.Format("{0}: unexpected exit from RunLoop\n{1}", GetType().Name, ex));
+      }
+    }
+
+    private void Send(IMessage request)
+    {
+      var buffer = request.ToBytes();
+      var bufferSize = BitConverter.GetBytes(buffer.Length);
+      var buffer2 = new byte[buffer.Length + bufferSize.Length];
+      Array.Copy(bufferSize, 0, buffer2, 0, bufferSize.Length);
+      Array.Copy(buffer, 0, buffer2, bufferSize.Length, buffer.Length);
+      for (var i = MaxRetries; i >= 0; i--)
+      {
+        Socket socket;
+
+        try
+        {
+          socket = GetSocket();
+        }
+        catch (Exception ex)
+        {
+          if (i == 0)
+            throw new TimeoutException("socket.BeginSend timed out", ex);
+          if (mExitRequest.WaitOne(Timeout))
+            throw new OperationCanceledException(string.Format("Operation canceled (exit). Timeout = {0}ms", Timeout));
+          mLogger.WriteLine("Error", string.Format("Retry send of Message {0}. ({1})", request.MessageType,
+            ex.Message));
+          continue;
+        }
+
+        mSendComplete.Reset();
+        socket.BeginSend(buffer2, 0, buffer2.Length, SocketFlags.None, out var sockErr, OnSent, socket);
+        var wait = WaitHandle.WaitAny(mSendEvents, Timeout);
+        switch (wait)
+        {
+          case 0:
+            throw new OperationCanceledException("Operation canceled (exit)");
+          case WaitHandle.WaitTimeout:
+            if (i == 0)
+              throw new TimeoutException(
+                string.Format("socket.BeginSend timed out. Timeout = {0}ms", Timeout));
+
+            lock (mResource)
+            {
+              mSocket = null;
+            }
+
+            mLogger.WriteLine(string.Format("Retry send of Message {0}. Timeout = {1}ms", request.MessageType,
+              Timeout));
+            break;
+          default:
+            return;
+        }
+      }
+    }
+
+    private void OnSent(IAsyncResult result)
+    {
+      try
+      {
+        if (!(result.AsyncState is Socket socket))
+          throw new Exception("Invalid value for IAsyncResult.AsyncState (expected Socket)");
+        if (socket.Connected)
+          socket.EndSend(result);
+      }
+      catch
+      {
+        // ignored
+      }
+      finally
+      {
+        mSendComplete.Set();
+      }
+    }
+
+    private void ReceiveReply()
+    {
+      BufferLength = 0;
+      mRequestedSize = 4;
+      mWriteIndex = 0;
+      mReceiveComplete.Reset();
+      mSocket.BeginReceive(Buffer, 0, mRequestedSize, SocketFlags.None, OnReceivedData, this);
+      
+      if (WaitHandle.WaitAny(mReceiveEvents) == 0)
+        throw new OperationCanceledException("Operation cancelled (exit)");
+
+      var bufferSize = BitConverter.ToInt32(Buffer, 0);
+      if (Buffer.Length < bufferSize)
+        Buffer = new byte[bufferSize];
+      mWriteIndex = 0;
+      mRequestedSize = bufferSize;
+      mReceiveComplete.Reset();
+      mSocket.BeginReceive(Buffer, 0, mRequestedSize, SocketFlags.None, OnReceivedData, this);
+      if (WaitHandle.WaitAny(mReceiveEvents) == 0)
+        throw new OperationCanceledException("Operation cancelled (exit)");
+
+      BufferLength = mRequestedSize;
+      mResponseAvailable.Set();
+    }
+
+    private static void OnReceivedData(IAsyncResult result)
+    {
+      try
+      {
+        var channel = result.AsyncState as RequestChannel;
+        if (channel?.mSocket == null || !channel.mSocket.Connected)
+          return;
+        channel.mWriteIndex += channel.mSocket.EndReceive(result);
+        if (channel.mWriteIndex < channel.mRequestedSize)
+        {
+          channel.mSocket.BeginReceive(channel.Buffer, channel.mWriteIndex,
+            channel.mRequestedSize - channel.mWriteIndex,
+            SocketFlags.None, out var sockErr, OnReceivedData, channel);
+        }
+        else
+        {
+          channel.mReceiveComplete.Set();
+        }
+      }
+      catch
+      {
+        // ignored
+      }
+    }
+  }
+}

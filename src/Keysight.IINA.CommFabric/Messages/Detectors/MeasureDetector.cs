@@ -1,0 +1,17 @@
+using Newtonsoft.Json;
+
+namespace Keysight.IINA.CommFabric.Messages;
+
+[JsonObject(MemberSerialization.OptIn)]
+public class MeasureDetector : IMessagePayload
+{
+    [JsonProperty]
+    public eDirection Direction { get; set; }
+
+    [JsonProperty]
+    public string Id { get; set; }
+
+    [JsonProperty]
+    public string Path { get; set; }
+    public eMessageType MessageType { get; } = eMessageType.MeasureDetector;
+}

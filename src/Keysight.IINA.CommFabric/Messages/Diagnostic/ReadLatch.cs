@@ -1,0 +1,12 @@
+using Newtonsoft.Json;
+
+namespace Keysight.IINA.CommFabric.Messages;
+
+[JsonObject(MemberSerialization.OptIn)]
+public class ReadLatch : IMessagePayload
+{
+    [JsonProperty]
+    public string Name { get; set; }
+
+    public eMessageType MessageType { get; } = eMessageType.ReadLatch;
+}

@@ -1,0 +1,12 @@
+using Newtonsoft.Json;
+
+namespace Keysight.IINA.CommFabric.Messages;
+
+[JsonObject(MemberSerialization.OptIn)]
+public class ReferenceLocked : IMessagePayload
+{
+    [JsonProperty]
+    public string Id { get; set; }
+
+    public eMessageType MessageType { get; } = eMessageType.ReferenceLocked;
+}

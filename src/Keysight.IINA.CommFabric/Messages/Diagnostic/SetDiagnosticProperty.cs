@@ -1,0 +1,14 @@
+using Newtonsoft.Json;
+
+namespace Keysight.IINA.CommFabric.Messages;
+
+[JsonObject(MemberSerialization.OptIn)]
+public class SetDiagnosticProperty : IMessagePayload
+{
+    [JsonProperty]
+    public string Name { get; set; }
+    [JsonProperty]
+    public string Value { get; set; }
+
+    public eMessageType MessageType => eMessageType.SetDiagnosticProperty;
+}

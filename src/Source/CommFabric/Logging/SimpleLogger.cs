@@ -1,0 +1,35 @@
+using System.IO;
+
+namespace Keysight.IINA.CommFabric.Logging
+{
+    internal class SimpleLogger : ILogger
+    {
+        private StreamWriter mLogger;
+        internal SimpleLogger(StreamWriter loggingStream)
+        {
+            mLogger = loggingStream;
+        }
+
+        public void Close()
+        {
+            mLogger?.Close();
+            mLogger = null;
+        }
+
+        public void Flush()
+        {
+            mLogger?.Flush();
+        }
+
+        public void WriteLine(string message)
+        {
+            WriteLine(string.Empty, message);
+        }
+
+        public void WriteLine(string category, string message)
+        {
+            mLogger?.WriteLine($"{System.DateTime.Now} - {category:10} - {message}");
+            mLogger?.Flush();
+        }
+    }
+}

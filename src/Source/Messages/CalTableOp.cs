@@ -1,0 +1,10 @@
+namespace Keysight.IINA.CommFabric.Messages
+{
+    public enum CalTableOp
+    {
+        Load,
+        Store,
+        Default,
+        Import
+    }
+}
