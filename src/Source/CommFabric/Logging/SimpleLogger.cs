@@ -1,4 +1,5 @@
 using System.IO;
+using System.Runtime.CompilerServices;
 
 namespace Keysight.IINA.CommFabric.Logging
 {
@@ -10,12 +11,14 @@ namespace Keysight.IINA.CommFabric.Logging
             mLogger = loggingStream;
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public void Close()
         {
             mLogger?.Close();
             mLogger = null;
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public void Flush()
         {
             mLogger?.Flush();
@@ -26,6 +29,7 @@ namespace Keysight.IINA.CommFabric.Logging
             WriteLine(string.Empty, message);
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public void WriteLine(string category, string message)
         {
             mLogger?.WriteLine($"{System.DateTime.Now} - {category:10} - {message}");
