@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
@@ -57,8 +58,11 @@ namespace Keysight.IINA.CommFabric.Tests
         }
 
         [Fact]
-        public void ReplyChannelWithoutHandlerNeverAnswersAndRequestTimesOut()
+        public void ReplyChannelWithoutHandlerNeverAnswersAndRequestTimesOutIntoTheLog()
         {
+            string logs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Keysight", "S9100A", "Logs");
+            string requestLog = Path.Combine(logs, "CommFabric-RequestChannel.log");
+            long logStart = File.Exists(requestLog) ? new FileInfo(requestLog).Length : 0;
             int port = FreePort();
             var server = new ReplyChannel { Address = "127.0.0.1", Port = port };
             var client = new RequestChannel { Address = "127.0.0.1", Port = port };
@@ -67,6 +71,12 @@ namespace Keysight.IINA.CommFabric.Tests
             try
             {
                 Assert.Throws<TimeoutException>(() => client.SendMessageWaitForReply(new GetLatchNames(), TimeSpan.FromMilliseconds(500)));
+                using (var log = new FileStream(requestLog, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                {
+                    log.Seek(logStart, SeekOrigin.Begin);
+                    Assert.Contains("Timed out waiting for a response to message GetLatchNames", new StreamReader(log).ReadToEnd());
+                }
+                Assert.True(File.Exists(Path.Combine(logs, "CommFabric-ReplyChannel.log")));
             }
             finally
             {

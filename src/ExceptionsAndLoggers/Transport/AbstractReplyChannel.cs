@@ -14,8 +14,8 @@ namespace Keysight.IINA.CommFabric.Transport
     private readonly ManualResetEvent mReadyToConnect = new ManualResetEvent(true);
     private const int MAX_CONNECTIONS = 8;
 
-    protected override string LogFileName { get; } = (Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) 
-      + "\\Keysight\\S9100A\\Logs\\CommFabric-ReplyChannel.log");
+    protected override string LogFileName { get; } = System.IO.Path.Combine(
+      Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Keysight", "S9100A", "Logs", "CommFabric-ReplyChannel.log");
 
     protected abstract void ServiceConnection(Socket socket);
 

@@ -9,8 +9,8 @@ namespace Keysight.IINA.CommFabric.Transport
   {
     private Thread mRequestThread;
 
-    protected override string LogFileName { get; } = (Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)
-    + "\\Keysight\\S9100A\\Logs\\CommFabric-RequestChannel.log");
+    protected override string LogFileName { get; } = System.IO.Path.Combine(
+      Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Keysight", "S9100A", "Logs", "CommFabric-RequestChannel.log");
 
     protected abstract void RunLoop();
 
