@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using System.Threading.Tasks;
 using Keysight.IINA.CommFabric.Messages;
 using Keysight.IINA.CommFabric.Transport;
@@ -58,6 +59,48 @@ namespace Keysight.IINA.CommFabric.Tests
         }
 
         [Fact]
+        public void ReplyChannelEndsAConnectionWhoseRequestCannotBeRead()
+        {
+            int port = FreePort();
+            int handled = 0;
+            var server = new ReplyChannel { Address = "127.0.0.1", Port = port };
+            server.ProcessInputHandler = request => { Interlocked.Increment(ref handled); return Answer(request); };
+            server.Start();
+            try
+            {
+                // the client closes between requests
+                var client = new RequestChannel { Address = "127.0.0.1", Port = port };
+                client.Start();
+                Assert.IsType<PingAcknowledgement>(client.SendMessageWaitForReply(new Ping { Id = "once" }, ReplyTimeout));
+                client.Stop();
+                Assert.True(SpinWait.SpinUntil(() => server.ConnectionCount == 0, 5000));
+
+                // a length over the 16 MB limit: the server ends the connection
+                using (var raw = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp) { ReceiveTimeout = 5000 })
+                {
+                    raw.Connect(IPAddress.Loopback, port);
+                    raw.Send(BitConverter.GetBytes(16 * 1024 * 1024 + 1));
+                    Assert.Equal(0, raw.Receive(new byte[1]));
+                }
+
+                // a request cut short by a reset
+                using (var raw = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+                {
+                    raw.Connect(IPAddress.Loopback, port);
+                    raw.Send(new byte[] { 100, 0, 0, 0, (byte)'{' });
+                    Assert.True(SpinWait.SpinUntil(() => server.ConnectionCount == 1, 5000));
+                    raw.LingerState = new LingerOption(true, 0);
+                }
+                Assert.True(SpinWait.SpinUntil(() => server.ConnectionCount == 0, 5000));
+                Assert.Equal(1, handled);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
         public void ReplyChannelWithoutHandlerNeverAnswersAndRequestTimesOutIntoTheLog()
         {
             string logs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Keysight", "S9100A", "Logs");
@@ -82,6 +125,71 @@ namespace Keysight.IINA.CommFabric.Tests
             {
                 client.Stop();
                 server.Stop();
+            }
+        }
+
+        [Fact]
+        public void StalledReplyDoesNotHoldBackOrAnswerTheNextRequest()
+        {
+            int port = FreePort();
+            var stalled = new ManualResetEventSlim();
+            var server = new ReplyChannel { Address = "127.0.0.1", Port = port };
+            server.ProcessInputHandler = request =>
+            {
+                if (((Ping)MessageHandler.InterpretMessage(request)).Id == "stalled")
+                    stalled.Wait();
+                return Answer(request);
+            };
+            var client = new RequestChannel { Address = "127.0.0.1", Port = port };
+            server.Start();
+            client.Start();
+            try
+            {
+                Assert.Throws<TimeoutException>(() => client.SendMessageWaitForReply(new Ping { Id = "stalled" }, TimeSpan.FromMilliseconds(300)));
+                Task<IMessagePayload> next = Task.Run(() => client.SendMessageWaitForReply(new Ping { Id = "next" }, ReplyTimeout));
+                Assert.True(next.Wait(5000));
+                Assert.Equal("next", Assert.IsType<PingAcknowledgement>(next.Result).Id);
+            }
+            finally
+            {
+                stalled.Set();
+                client.Stop();
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public async Task ReplyCutShortByTheServerDoesNotHoldBackTheNextRequest()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var client = new RequestChannel { Address = "127.0.0.1", Port = ((IPEndPoint)listener.LocalEndpoint).Port };
+            client.Start();
+            try
+            {
+                Task<IMessagePayload> cut = Task.Run(() => client.SendMessageWaitForReply(new Ping { Id = "cut" }, TimeSpan.FromSeconds(1)));
+                using (Socket connection = await listener.AcceptSocketAsync())
+                {
+                    connection.Receive(new byte[1024]);
+                    connection.Send(new byte[] { 100, 0, 0, 0, (byte)'{' });
+                    connection.Shutdown(SocketShutdown.Both);
+                }
+                await Assert.ThrowsAsync<TimeoutException>(() => cut);
+
+                Task<IMessagePayload> next = Task.Run(() => client.SendMessageWaitForReply(new Ping { Id = "next" }, ReplyTimeout));
+                using (Socket connection = await listener.AcceptSocketAsync(new CancellationTokenSource(5000).Token))
+                {
+                    connection.Receive(new byte[1024]);
+                    byte[] reply = MessageHandler.CreateMessage(new PingAcknowledgement { Id = "next" }).ToBytes();
+                    connection.Send(BitConverter.GetBytes(reply.Length));
+                    connection.Send(reply);
+                    Assert.Equal("next", Assert.IsType<PingAcknowledgement>(await next).Id);
+                }
+            }
+            finally
+            {
+                client.Stop();
+                listener.Stop();
             }
         }
 

@@ -15,6 +15,7 @@ namespace Keysight.IINA.CommFabric.Transport
     protected readonly object mResource = new object();
     protected readonly ManualResetEvent mIsOpened = new ManualResetEvent(false);
     protected readonly ManualResetEvent mExitRequest = new ManualResetEvent(false);
+    protected const int MaxMessageSize = 16 * 1024 * 1024;
 
     protected abstract string LogFileName { get; }
 

@@ -36,8 +36,9 @@ namespace Keysight.IINA.CommFabric.Transport
           }
           catch (Exception ex)
           {
-            // Log receive exception (possible close) and continue
+            // Log receive exception (possible close) and end this connection
             mLogger.WriteLine(GetType().Name + ": error reading/handling request.  " + ex.Message);
+            break;
           }
 
           if (ProcessInputHandler != null)
@@ -63,6 +64,7 @@ namespace Keysight.IINA.CommFabric.Transport
       private readonly ManualResetEvent mReceiveComplete = new ManualResetEvent(false);
       private int mWriteIndex;
       private int mRequestedSize;
+      private Exception mReceiveError;
 
       private readonly Socket mSocket;
       private readonly WaitHandle[] mReceiveEvents;
@@ -86,6 +88,7 @@ namespace Keysight.IINA.CommFabric.Transport
       {
         mWriteIndex = 0;
         mRequestedSize = 4;
+        mReceiveError = null;
         mReceiveComplete.Reset();
         mSocket.BeginReceive(Buffer, 0, mRequestedSize, SocketFlags.None, OnReceivedData, this);
 
@@ -105,8 +108,12 @@ namespace Keysight.IINA.CommFabric.Transport
               break;
           }
         } while (!exit);
+        if (mReceiveError != null)
+          throw mReceiveError;
 
         var bufferSize = BitConverter.ToInt32(Buffer, 0);
+        if (bufferSize < 0 || bufferSize > MaxMessageSize)
+          throw new Exception(string.Format("Invalid request size {0}", bufferSize));
         if (Buffer.Length < bufferSize)
           Buffer = new byte[bufferSize];
         mWriteIndex = 0;
@@ -115,6 +122,8 @@ namespace Keysight.IINA.CommFabric.Transport
         mSocket.BeginReceive(Buffer, 0, mRequestedSize, SocketFlags.None, OnReceivedData, this);
         if (WaitHandle.WaitAny(mReceiveEvents) == 0)
           throw new OperationCanceledException("Operation cancelled (exit)");
+        if (mReceiveError != null)
+          throw mReceiveError;
 
         BufferLength = mRequestedSize;
       }
@@ -125,11 +134,11 @@ namespace Keysight.IINA.CommFabric.Transport
         {
           var connection = result.AsyncState as Connection;
           if (connection?.mSocket == null || !connection.mSocket.Connected)
-            return;
+            throw new Exception("Socket connection terminated.");
 
           var readCount = connection.mSocket.EndReceive(result);
           if (readCount == 0)
-            return;
+            throw new Exception("Socket connection terminated.");
 
           connection.mWriteIndex += readCount;
           if (connection.mWriteIndex < connection.mRequestedSize)
@@ -137,15 +146,21 @@ namespace Keysight.IINA.CommFabric.Transport
             connection.mSocket.BeginReceive(connection.Buffer, connection.mWriteIndex,
               connection.mRequestedSize - connection.mWriteIndex, SocketFlags.None, out var sockErr,
               OnReceivedData, connection);
+            if (sockErr != SocketError.Success)
+              throw new SocketException((int) sockErr);
           }
           else
           {
             connection.mReceiveComplete.Set();
           }
         }
-        catch
+        catch (Exception ex)
         {
-          // ignored
+          if (result.AsyncState is Connection connection)
+          {
+            connection.mReceiveError = ex;
+            connection.mReceiveComplete.Set();
+          }
         }
       }
 

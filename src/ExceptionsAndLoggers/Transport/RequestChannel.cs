@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net.Sockets;
 using System.Threading;
 using Keysight.IINA.CommFabric.Messages;
@@ -16,6 +17,7 @@ namespace Keysight.IINA.CommFabric.Transport
     private int mSequenceCounter;
     private int mRequestedSize;
     private int mWriteIndex;
+    private Exception mReceiveError;
 
     private readonly ManualResetEvent mRequestAvailable = new ManualResetEvent(true);
     private readonly ManualResetEvent mSendComplete = new ManualResetEvent(false);
@@ -27,7 +29,7 @@ namespace Keysight.IINA.CommFabric.Transport
     public RequestChannel()
     {
       mSendEvents = new WaitHandle[] { mExitRequest, mSendComplete };
-      mReceiveEvents = new WaitHandle[] { mExitRequest, mReceiveComplete };
+      mReceiveEvents = new WaitHandle[] { mExitRequest, mReceiveComplete, mRequestAvailable };
       mResponseEvents = new WaitHandle[] { mExitRequest, mResponseAvailable };
       Buffer = new byte[1024];
       BufferLength = 0;
@@ -43,9 +45,12 @@ namespace Keysight.IINA.CommFabric.Transport
       {
         Message request = new Message {MessageType = messageToSend.MessageType, Sequence = ++mSequenceCounter};
         request.Payload = JsonConvert.SerializeObject(messageToSend, Formatting.None);
-        mQueuedItems.Enqueue(request);
-        mResponseAvailable.Reset();
-        mRequestAvailable.Set();
+        lock (mQueuedItems)
+        {
+          mQueuedItems.Enqueue(request);
+          mResponseAvailable.Reset();
+          mRequestAvailable.Set();
+        }
 
         var waitResult = WaitHandle.WaitAny(mResponseEvents, timeout);
         switch (waitResult)
@@ -84,9 +89,14 @@ namespace Keysight.IINA.CommFabric.Transport
         while (WaitHandle.WaitAny(events) != 0)
         {
           mRequestAvailable.Reset();
-          if (mQueuedItems.Count > 0)
+          while (mQueuedItems.Count > 0)
           {
-            var request = mQueuedItems.Dequeue();
+            IMessage request;
+            lock (mQueuedItems)
+            {
+              mRequestAvailable.Reset();
+              request = mQueuedItems.Dequeue();
+            }
             try
             {
               Send(request);
@@ -178,15 +188,14 @@ namespace Keysight.IINA.CommFabric.Transport
         if (!(result.AsyncState is Socket socket))
           throw new Exception("Invalid value for IAsyncResult.AsyncState (expected Socket)");
         if (socket.Connected)
+        {
           socket.EndSend(result);
+          mSendComplete.Set();
+        }
       }
       catch
       {
-        // ignored
-      }
-      finally
-      {
-        mSendComplete.Set();
+        // ignored: the send stays incomplete, so Send times out and retries
       }
     }
 
@@ -195,24 +204,57 @@ namespace Keysight.IINA.CommFabric.Transport
       BufferLength = 0;
       mRequestedSize = 4;
       mWriteIndex = 0;
+      mReceiveError = null;
       mReceiveComplete.Reset();
       mSocket.BeginReceive(Buffer, 0, mRequestedSize, SocketFlags.None, OnReceivedData, this);
       
-      if (WaitHandle.WaitAny(mReceiveEvents) == 0)
-        throw new OperationCanceledException("Operation cancelled (exit)");
+      WaitForReceive();
 
       var bufferSize = BitConverter.ToInt32(Buffer, 0);
+      if (bufferSize < 0 || bufferSize > MaxMessageSize)
+      {
+        DropConnection();
+        throw new IOException(string.Format("Invalid reply size {0}", bufferSize));
+      }
       if (Buffer.Length < bufferSize)
         Buffer = new byte[bufferSize];
       mWriteIndex = 0;
       mRequestedSize = bufferSize;
       mReceiveComplete.Reset();
       mSocket.BeginReceive(Buffer, 0, mRequestedSize, SocketFlags.None, OnReceivedData, this);
-      if (WaitHandle.WaitAny(mReceiveEvents) == 0)
-        throw new OperationCanceledException("Operation cancelled (exit)");
+      WaitForReceive();
 
       BufferLength = mRequestedSize;
-      mResponseAvailable.Set();
+      lock (mQueuedItems)
+      {
+        // A newer request means that this reply's caller has timed out
+        if (mQueuedItems.Count == 0)
+          mResponseAvailable.Set();
+      }
+    }
+
+    private void WaitForReceive()
+    {
+      var wait = WaitHandle.WaitAny(mReceiveEvents);
+      if (wait == 0)
+        throw new OperationCanceledException("Operation cancelled (exit)");
+      Exception error = wait == 2 ? new IOException("Reply abandoned for a newer request") : mReceiveError;
+      if (error == null)
+        return;
+
+      DropConnection();
+      throw error;
+    }
+
+    // Closes the connection and waits for its pending receive to end, so that no late reply is read
+    private void DropConnection()
+    {
+      lock (mResource)
+      {
+        mSocket.Close();
+        mReceiveComplete.WaitOne();
+        mSocket = null;
+      }
     }
 
     private static void OnReceivedData(IAsyncResult result)
@@ -221,22 +263,31 @@ namespace Keysight.IINA.CommFabric.Transport
       {
         var channel = result.AsyncState as RequestChannel;
         if (channel?.mSocket == null || !channel.mSocket.Connected)
-          return;
-        channel.mWriteIndex += channel.mSocket.EndReceive(result);
+          throw new IOException("Socket connection terminated.");
+        var readCount = channel.mSocket.EndReceive(result);
+        if (readCount == 0)
+          throw new IOException("Socket connection terminated.");
+        channel.mWriteIndex += readCount;
         if (channel.mWriteIndex < channel.mRequestedSize)
         {
           channel.mSocket.BeginReceive(channel.Buffer, channel.mWriteIndex,
             channel.mRequestedSize - channel.mWriteIndex,
             SocketFlags.None, out var sockErr, OnReceivedData, channel);
+          if (sockErr != SocketError.Success)
+            throw new SocketException((int) sockErr);
         }
         else
         {
           channel.mReceiveComplete.Set();
         }
       }
-      catch
+      catch (Exception ex)
       {
-        // ignored
+        if (result.AsyncState is RequestChannel channel)
+        {
+          channel.mReceiveError = ex;
+          channel.mReceiveComplete.Set();
+        }
       }
     }
   }
