@@ -129,7 +129,7 @@ namespace Keysight.IINA.CommFabric.Tests
         }
 
         [Fact]
-        public void StalledReplyDoesNotHoldBackOrAnswerTheNextRequest()
+        public async Task StalledReplyDoesNotHoldBackOrAnswerTheNextRequest()
         {
             int port = FreePort();
             var stalled = new ManualResetEventSlim();
@@ -147,8 +147,8 @@ namespace Keysight.IINA.CommFabric.Tests
             {
                 Assert.Throws<TimeoutException>(() => client.SendMessageWaitForReply(new Ping { Id = "stalled" }, TimeSpan.FromMilliseconds(300)));
                 Task<IMessagePayload> next = Task.Run(() => client.SendMessageWaitForReply(new Ping { Id = "next" }, ReplyTimeout));
-                Assert.True(next.Wait(5000));
-                Assert.Equal("next", Assert.IsType<PingAcknowledgement>(next.Result).Id);
+                Assert.Same(next, await Task.WhenAny(next, Task.Delay(5000)));
+                Assert.Equal("next", Assert.IsType<PingAcknowledgement>(await next).Id);
             }
             finally
             {
