@@ -148,7 +148,7 @@ namespace Keysight.IINA.CommFabric.Transport
             try
             {
               socket = mSocket.EndAccept(args);
-              socket.SetSocketOption(SocketOptionLevel.Tcp, SocketOptionName.Debug, true);
+              socket.SetSocketOption(SocketOptionLevel.Tcp, SocketOptionName.NoDelay, true);
             }
             catch (ObjectDisposedException)
             {

@@ -84,7 +84,7 @@ namespace Keysight.IINA.CommFabric.Transport
           throw new System.IO.IOException(string.Format("Failed to create socket for {0}:{1}", address,
             port));
         socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
-        socket.SetSocketOption(SocketOptionLevel.Tcp, SocketOptionName.Debug, NoDelay);
+        socket.SetSocketOption(SocketOptionLevel.Tcp, SocketOptionName.NoDelay, NoDelay);
         socket.Connect(endPoint);
         
         return socket;

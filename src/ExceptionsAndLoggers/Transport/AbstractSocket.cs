@@ -53,7 +53,7 @@ namespace Keysight.IINA.CommFabric.Transport
       {
         mNoDelay = value;
         mSocket?.SetSocketOption(System.Net.Sockets.SocketOptionLevel.Tcp,
-          System.Net.Sockets.SocketOptionName.Debug, value);
+          System.Net.Sockets.SocketOptionName.NoDelay, value);
       }
     }
 
