@@ -66,10 +66,10 @@ namespace Keysight.IINA.CommFabric.Transport
       {
         if (mSocket != null && mSocket.Connected)
           return mSocket;
-        string[] strArray = Destination.Split(':');
-        if (strArray.Length != 2 || !int.TryParse(strArray[1], out int port))
+        string[] destinationParts = Destination.Split(':');
+        if (destinationParts.Length != 2 || !int.TryParse(destinationParts[1], out int port))
           throw new Exception("Invalid destination '" + Destination + "' -- must be address:port");
-        Socket socket = OpenSocket(strArray[0], port);
+        Socket socket = OpenSocket(destinationParts[0], port);
         mSocket = socket;
         return socket;
       }

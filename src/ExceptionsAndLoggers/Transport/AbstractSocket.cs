@@ -111,10 +111,10 @@ namespace Keysight.IINA.CommFabric.Transport
       {
         try
         {
-          string[] strArray = Address.Split(".:".ToCharArray());
+          string[] addressParts = Address.Split(".:".ToCharArray());
           byte[] bytes = new byte[4];
           for (int index = 0; index < 4; ++index)
-            bytes[index] = byte.Parse(strArray[index]);
+            bytes[index] = byte.Parse(addressParts[index]);
           ip = new IPAddress(bytes);
         }
         catch

@@ -43,8 +43,8 @@ namespace Keysight.IINA.CommFabric.Transport
 
           if (ProcessInputHandler != null)
           {
-            var bytes = Message.FromBytes(connection.Buffer, connection.BufferLength);
-            IMessage reply = ProcessInputHandler(bytes);
+            var request = Message.FromBytes(connection.Buffer, connection.BufferLength);
+            IMessage reply = ProcessInputHandler(request);
             connection.SendReply(reply);
           }
         }
@@ -169,11 +169,11 @@ namespace Keysight.IINA.CommFabric.Transport
         var buffer = reply.ToBytes();
         var length = BitConverter.GetBytes(buffer.Length);
         var fullSize = buffer.Length + length.Length;
-        var buffer2 = new byte[fullSize];
-        Array.Copy(length, 0, buffer2, 0, length.Length);
-        Array.Copy(buffer, 0, buffer2, length.Length, buffer.Length);
+        var frame = new byte[fullSize];
+        Array.Copy(length, 0, frame, 0, length.Length);
+        Array.Copy(buffer, 0, frame, length.Length, buffer.Length);
 
-        mSocket.BeginSend(buffer2, 0, fullSize, SocketFlags.None, OnSendData, this);
+        mSocket.BeginSend(frame, 0, fullSize, SocketFlags.None, OnSendData, this);
       }
 
       private static void OnSendData(IAsyncResult result)

@@ -133,9 +133,9 @@ namespace Keysight.IINA.CommFabric.Transport
     {
       var buffer = request.ToBytes();
       var bufferSize = BitConverter.GetBytes(buffer.Length);
-      var buffer2 = new byte[buffer.Length + bufferSize.Length];
-      Array.Copy(bufferSize, 0, buffer2, 0, bufferSize.Length);
-      Array.Copy(buffer, 0, buffer2, bufferSize.Length, buffer.Length);
+      var frame = new byte[buffer.Length + bufferSize.Length];
+      Array.Copy(bufferSize, 0, frame, 0, bufferSize.Length);
+      Array.Copy(buffer, 0, frame, bufferSize.Length, buffer.Length);
       for (var i = MaxRetries; i >= 0; i--)
       {
         Socket socket;
@@ -156,7 +156,7 @@ namespace Keysight.IINA.CommFabric.Transport
         }
 
         mSendComplete.Reset();
-        socket.BeginSend(buffer2, 0, buffer2.Length, SocketFlags.None, out var sockErr, OnSent, socket);
+        socket.BeginSend(frame, 0, frame.Length, SocketFlags.None, out var sockErr, OnSent, socket);
         var wait = WaitHandle.WaitAny(mSendEvents, Timeout);
         switch (wait)
         {
